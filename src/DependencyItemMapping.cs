@@ -37,8 +37,7 @@ namespace ProtoDependencies {
             }
 
             public override FSharpList<ITaskItem> Invoke(ITaskItem proto) {
-                // Owner.bm is passed as given; its meaning is not shown.
-                var deps = DependencyFile.readDependencyInputs(Owner.bm, proto.ItemSpec, Owner.Log);
+                var deps = DependencyFile.readDependencyInputs(Owner.ProtoDepDir, proto.ItemSpec, Owner.Log);
                 // Map keeps list order, producing one item per dependency, and returns an empty
                 // list when none are read.
                 return ListModule.Map<string, ITaskItem>(new DependencyItemMapper(proto), deps);

@@ -7,14 +7,12 @@ namespace ProtoDependencies {
     /// Returns, for each Protobuf item, the input files that its protoc dependency file lists.
     /// </summary>
     public class ProtoReadDependencies : Task {
-        internal string bm;
-
         [Required]
         public ITaskItem[] Protobuf { get; set; }
 
         /// <summary>The folder of protoc dependency files.</summary>
         [Required]
-        public string ProtoDepDir { get => bm; set => bm = value; }
+        public string ProtoDepDir { get; set; }
 
         [Output]
         public ITaskItem[] Dependencies { get; set; }
